@@ -38,9 +38,9 @@ public class Aiming : MonoBehaviour {
         // Pointing the local up axis at the cursor is what rotates the gun sprite.
         gameObject.transform.up = direction;
 
-        // Reload is blocked while a shot or reload cooldown is running, and only allowed below 30
-        // rounds.
-        if (Input.GetKeyDown("r") && firerateTimer >= 0 && currentAmmo < 30) {
+        // Reload is blocked while a shot or reload cooldown is running, and only allowed below
+        // maxAmmo rounds.
+        if (Input.GetKeyDown("r") && firerateTimer >= 0 && currentAmmo < maxAmmo) {
             // A negative timer locks out firing until it climbs past firerate again, about 1.75
             // seconds plus firerate.
             firerateTimer = -1.75f;

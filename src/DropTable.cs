@@ -5,14 +5,14 @@ public abstract class DropTable {
     protected float dropChance; // Out of 100, percent chance item will be dropped when enemy is killed
     protected List<KeyValuePair<Item, float>> table; // Key values are item and weight, 
     /// <summary>
-    /// Returns true when a drop should happen; a chance of 25 passes for rolls 0 to 25, 26 of 100.
+    /// Returns true when a drop should happen; a chance of 25 passes for rolls 0 to 24, 25 of 100.
     /// </summary>
     public bool rollTable()
     {
         // Reseeding from whole seconds gives the same roll for all kills within one second.
         Random.InitState((int) Time.time);
         int roll = Random.Range(0,100);
-        if (dropChance >= roll)
+        if (dropChance > roll)
         {
             return true;
         }

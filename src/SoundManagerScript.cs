@@ -67,6 +67,7 @@ public class SoundManagerScript : MonoBehaviour
         {
             titleBackGround = Resources.Load<AudioClip>("titleBackground");
             titleBackgroundMusic = GetComponent<AudioSource>();
+            titleBackgroundMusic.clip = titleBackGround;
             titleBackgroundMusic.Play(0);
         }
     }
