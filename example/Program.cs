@@ -141,7 +141,9 @@ public static class Program
         pickup.AddComponent<SpriteRenderer>();
         GameObject melee = Enemy<MeleeEnemy>("meleeEnemy", hit, pickup), ranged = Enemy<RangedEnemy>("rangedEnemy", enemyBullet, pickup);
 
-        Text ammo = Label("ammo", "30"), killCount = Label("kills", "0", "killcount"), levelCount = Label("level", "1", "levelCount");
+        Text ammo = Label("ammo", "30");
+        Label("kills", "0", "killcount");
+        Label("level", "1", "levelCount");
 
         GameObject player = Make("player");
         player.AddComponent<Rigidbody2D>();
