@@ -281,7 +281,8 @@ namespace UnityEngine
     {
         static System.Random rolls = new System.Random();
         public static void InitState(int seed) => rolls = new System.Random(seed);
-        public static int Range(int minInclusive, int maxExclusive) => rolls.Next(minInclusive, maxExclusive);
+        /// <summary>A whole draw taken modulo the span, so that rolls over other spans from one seed differ.</summary>
+        public static int Range(int minInclusive, int maxExclusive) => minInclusive + rolls.Next() % (maxExclusive - minInclusive);
     }
 
     public static class Debug
