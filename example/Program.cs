@@ -101,7 +101,7 @@ public static class Program
         var pickups = GameObject.FindGameObjectsWithTag("pickup").Select(p => $"{Held(p).type()} {(Vector2)p.transform.position}");
         var panels = new[] { "menuPanel", "died", "levelUp" }.Where(p => GameObject.Find(p) != null)
             .Select(p => p == "died" ? "died score " + GameObject.Find("score").GetComponent<Text>().text : p);
-        return $"{s} | player {(Vector2)player.transform.position} health {player.transform.GetChild(1).GetChild(0).GetChild(2).localScale.x:0.##}"
+        return $"{s} | player {(Vector2)player.transform.position} {player.transform.GetChild(0).GetComponent<SpriteRenderer>().color} health {player.transform.GetChild(1).GetChild(0).GetChild(2).localScale.x:0.##}"
             + $" | ammo {ammo.text} {ammo.color} | kills {GameObject.FindGameObjectWithTag("killcount").GetComponent<Text>().text}"
             + $" | level {level.text} {level.color} xp {GameObject.FindGameObjectWithTag("XpBar").transform.localScale.x:0.##}"
             + $" | enemies [{string.Join(", ", enemies)}] | pickups [{string.Join(", ", pickups)}] | shown [{string.Join(", ", panels)}]"
