@@ -103,7 +103,7 @@ namespace UnityEngine.SceneManagement
         /// <summary>Removes the scene's objects, prefabs aside, and builds the named scene now.</summary>
         public static void Load(string sceneName)
         {
-            foreach (GameObject go in Engine.objects.Where(o => !o.transform.root.gameObject.isPrefab && o.transform.parent == null).ToList())
+            foreach (GameObject go in Engine.objects.Where(o => o.transform.parent == null && !o.isPrefab).ToList())
                 Engine.Remove(go);
             Engine.destroys.Clear();
             Engine.invokes.Clear();
