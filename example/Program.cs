@@ -105,7 +105,7 @@ public static class Program
             + $" | ammo {ammo.text} {ammo.color} | kills {GameObject.FindGameObjectWithTag("killcount").GetComponent<Text>().text}"
             + $" | level {level.text} {level.color} xp {GameObject.FindGameObjectWithTag("XpBar").transform.localScale.x:0.##}"
             + $" | enemies [{string.Join(", ", enemies)}] | pickups [{string.Join(", ", pickups)}] | shown [{string.Join(", ", panels)}]"
-            + $" | circle {(Vector2)GameObject.Find("CircleGameObject").transform.position} | {music} back {source.volume} effect {GameObject.Find("effectVolume").GetComponent<Slider>().value} last {source.lastOneShot?.name}";
+            + $" | circle {(Vector2)GameObject.Find("CircleGameObject").transform.position} | {music} back {source.volume} effect {SoundManagerScript.audioSourceFX?.volume} last {SoundManagerScript.audioSourceFX?.lastOneShot?.name}";
     }
 
     /// <summary>The item a pickup holds.</summary>

@@ -45,9 +45,8 @@ public class SoundManagerScript : MonoBehaviour
             pickupHealth = Resources.Load<AudioClip>("pickupHealthSound");
             backgroundMusic = Resources.Load<AudioClip>("titleBackground");
 
-            audioSourceFX = GetComponent<AudioSource>();
-            // Both sources come from the same AudioSource on this object, so effects and music
-            // share one volume; the later of the two writes in each frame wins.
+            audioSourceFX = gameObject.AddComponent<AudioSource>();
+            // Effects get their own AudioSource, so each slider sets its own volume.
             playBackMusic = GetComponent<AudioSource>();
 
             // sets volumes so they auto adjust when playing different scenes

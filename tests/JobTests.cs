@@ -87,7 +87,7 @@ public class JobTests
         Play();
         Aiming aiming = Get<Aiming>("playerSprite");
         Text ammo = Get<Text>("ammo");
-        AudioSource sound = Get<AudioSource>("SoundManager");
+        AudioSource sound = SoundManagerScript.audioSourceFX;
         Do("mouse 10 0");
         Do("wait 15");
         Assert.Equal(1, aiming.transform.up.x, 3);
@@ -184,7 +184,7 @@ public class JobTests
         Do("keys w 40");
         Assert.Equal(1, Health);
         Assert.Single(Tagged("pickup"));
-        Assert.Equal("pickupHealthSound", Get<AudioSource>("SoundManager").lastOneShot.name);
+        Assert.Equal("pickupHealthSound", SoundManagerScript.audioSourceFX.lastOneShot.name);
         Do("wait 1");
         float y = Find("player").transform.position.y;
         Do("keys s 61");
@@ -321,5 +321,6 @@ public class JobTests
         Assert.Equal(("titleBackground", true), (source.clip.name, source.isPlaying));
         Do("slider effectVolume 0.9");
         Assert.Equal(0.9f, PlayerPrefs.GetFloat("effectVolume", 0));
+        Assert.Equal((0.9f, 0.2f), (SoundManagerScript.audioSourceFX.volume, source.volume));
     }
 }
