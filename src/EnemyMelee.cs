@@ -17,7 +17,7 @@ public class EnemyMelee : MonoBehaviour
         rb = gameObject.GetComponent<Rigidbody2D>();
         // Aims at the player's position at spawn time only; it does not track.
         transform.up = player.transform.position - transform.position;
-        rb.AddForce((Vector2)(transform.up * speed), ForceMode2D.Impulse);
+        rb.AddForce(transform.up * speed, ForceMode2D.Impulse);
         Destroy(gameObject, 0.02f);
     }
 

@@ -16,7 +16,7 @@ public class EnemyProjectile : MonoBehaviour
         player = GameObject.FindGameObjectWithTag("playerSprite");
         rb = gameObject.GetComponent<Rigidbody2D>();
         transform.up = player.transform.position - transform.position;
-        rb.AddForce((Vector2)(transform.up * speed), ForceMode2D.Impulse);
+        rb.AddForce(transform.up * speed, ForceMode2D.Impulse);
         Destroy(gameObject, 2);
     }
 

@@ -18,7 +18,7 @@ public class MeleeEnemy : MonoBehaviour
     // Start is called before the first frame update
     void Start()
     {
-        player = (GameObject.FindGameObjectWithTag("playerSprite")).transform;
+        player = GameObject.FindGameObjectWithTag("playerSprite").transform;
         // Starting at fireRate delays the first attack once range is reached.
         attackTimer = fireRate;
     }
@@ -31,7 +31,7 @@ public class MeleeEnemy : MonoBehaviour
             withinRange = false;
             // Pursue player
             transform.position = Vector2.MoveTowards(transform.position,
-            (Vector2)player.position, speed * Time.deltaTime);  
+            player.position, speed * Time.deltaTime);  
         }
         else if (Vector2.Distance(transform.position, player.position) <= attackDistance)
         {

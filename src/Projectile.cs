@@ -28,7 +28,7 @@ public class Projectile : MonoBehaviour
         
         xpBar = GameObject.FindGameObjectWithTag("XpBar");
         rb = gameObject.GetComponent<Rigidbody2D>();
-        rb.AddForce((Vector2)(transform.up * speed), ForceMode2D.Impulse);
+        rb.AddForce(transform.up * speed, ForceMode2D.Impulse);
         Destroy(gameObject, 2);
     }
 

@@ -21,7 +21,7 @@ public class RangedEnemy : MonoBehaviour
     // Start is called before the first frame update
     void Start()
     {
-        player = (GameObject.FindGameObjectWithTag("playerSprite")).transform;
+        player = GameObject.FindGameObjectWithTag("playerSprite").transform;
         attackTimer = fireRate;
     }
 
@@ -35,7 +35,7 @@ public class RangedEnemy : MonoBehaviour
             
             // Pursue player
             transform.position = Vector2.MoveTowards(transform.position,
-            (Vector2)player.position, speed * Time.deltaTime);
+            player.position, speed * Time.deltaTime);
         } 
         else if (Vector2.Distance(transform.position, player.position) < shootingDistance && Vector2.Distance(transform.position, player.position) > fallBackDistance)
         {
@@ -46,7 +46,7 @@ public class RangedEnemy : MonoBehaviour
         {
             // Negative distance makes MoveTowards step away from the player.
             transform.position = Vector2.MoveTowards(transform.position,
-            (Vector2)player.position, -speed * Time.deltaTime);  
+            player.position, -speed * Time.deltaTime);  
         }
 
         // Range is checked separately, so shooting still works while the enemy closes in or backs
