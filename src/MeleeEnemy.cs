@@ -43,7 +43,7 @@ public class MeleeEnemy : MonoBehaviour
         // attacks at once.
         if (attackTimer <= 0 && withinRange == true)
         {
-            var melee = Instantiate(projectile, transform.position, Quaternion.identity); 
+            Instantiate(projectile, transform.position, Quaternion.identity); 
             // Faces away from the player.
             transform.up = transform.position - player.position;
             attackTimer = fireRate;

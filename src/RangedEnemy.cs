@@ -53,7 +53,7 @@ public class RangedEnemy : MonoBehaviour
         // off.
         if (attackTimer <= 0 && Vector2.Distance(transform.position, player.position) < range)
         {
-            var bullet = Instantiate(projectile, transform.position, Quaternion.identity);
+            Instantiate(projectile, transform.position, Quaternion.identity);
             // Faces away from the player after each shot.
             transform.up = transform.position - player.position;
             attackTimer = fireRate;
