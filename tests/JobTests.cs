@@ -5,7 +5,7 @@ using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>One test a job of ../shared/JOBS.md, through the example's scenes and typed commands.</summary>
+/// <summary>One test for each part of play, through the example's scenes and typed commands.</summary>
 public class JobTests
 {
     public JobTests()
